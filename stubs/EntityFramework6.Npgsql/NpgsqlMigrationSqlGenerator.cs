@@ -1,5 +1,6 @@
 // Stand-in: the migration SQL generator of the small EF6 provider for PostgreSQL in stubs/. It writes the
-// operations that these migrations and EF's history table produce as PostgreSQL DDL.
+// operations that these migrations and EF's history table produce as PostgreSQL DDL. EF runs a migration
+// statement as SQL text alone, so the values that EF puts in it (history rows, column defaults) are literals.
 namespace Npgsql
 {
     using System;

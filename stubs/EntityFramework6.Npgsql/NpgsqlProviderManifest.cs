@@ -27,9 +27,9 @@ namespace Npgsql
             var storeType = GetStoreTypes().First(t => t.PrimitiveTypeKind == kind);
             Facet precision, scale;
 
-            return edmType.Facets.TryGetValue("Precision", false, out precision)
+            return kind == PrimitiveTypeKind.Decimal
+                   && edmType.Facets.TryGetValue("Precision", false, out precision)
                    && edmType.Facets.TryGetValue("Scale", false, out scale)
-                   && kind == PrimitiveTypeKind.Decimal
                 ? TypeUsage.CreateDecimalTypeUsage(storeType, (byte)precision.Value, (byte)scale.Value)
                 : TypeUsage.CreateDefaultTypeUsage(storeType);
         }
