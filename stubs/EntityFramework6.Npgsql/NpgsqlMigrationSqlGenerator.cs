@@ -27,7 +27,7 @@ namespace Npgsql
                 case CreateTableOperation o:
                     return new[]
                         {
-                            "CREATE SCHEMA IF NOT EXISTS " + Quote(o.Name.Substring(0, o.Name.IndexOf('.'))),
+                            "CREATE SCHEMA IF NOT EXISTS " + Schema(o.Name),
                             "CREATE TABLE " + Name(o.Name) + " (" + string.Join(", ", o.Columns.Select(Column))
                             + ", CONSTRAINT " + Quote(o.PrimaryKey.Name) + " PRIMARY KEY " + Columns(o.PrimaryKey.Columns) + ")"
                         };
@@ -63,11 +63,7 @@ namespace Npgsql
                             + Name(o.Table) + " " + Columns(o.Columns)
                         };
                 case DropIndexOperation o:
-                    return new[]
-                        {
-                            "DROP INDEX " + Quote(o.Table.Substring(0, o.Table.IndexOf('.'))) + "."
-                            + Quote(IndexName(o.Table, o.Name))
-                        };
+                    return new[] { "DROP INDEX " + Schema(o.Table) + "." + Quote(IndexName(o.Table, o.Name)) };
                 case DropTableOperation o:
                     return new[] { "DROP TABLE " + Name(o.Name) };
                 case HistoryOperation o:
@@ -86,6 +82,11 @@ namespace Npgsql
         private static string Name(string name)
         {
             return string.Join(".", name.Split('.').Select(Quote));
+        }
+
+        private static string Schema(string table)
+        {
+            return Quote(table.Substring(0, table.IndexOf('.')));
         }
 
         // PostgreSQL index names are unique in a schema, and EF's (IX_ObjektId) repeat across tables.
